@@ -43,7 +43,7 @@ namespace Eldeto.Encrypt
 
         public static string DecryptClientPassword(string password)
         {
-            return WebDecrypt(password, "");
+            return WebDecrypt(password, "CLIENT_PASSWORD_KEY_PLACEHOLDER");
         }
 
         public static void GetMachineNum(sbyte[] sbyteMachineNum, string strMachineNumber)

@@ -9,6 +9,11 @@ namespace Eldeto.Util
     /// </summary>
     public static class UtilByte
     {
+        static UtilByte()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
         /// <summary>
         /// 将字节 转成 16进制的字符串
         /// </summary>

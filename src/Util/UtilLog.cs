@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 
 namespace Eldeto.Util
@@ -42,15 +43,18 @@ namespace Eldeto.Util
 
         public static void LogCost(Action fun, string message)
         {
-            fun();
+            LogTimeCost(fun, message);
         }
 
         public static void LogEachCost(Action fun, int count, string message)
         {
-            for (int index = count; index > 0; index--)
+            LogTimeCost(() =>
             {
-                fun();
-            }
+                for (int index = count; index > 0; index--)
+                {
+                    fun();
+                }
+            }, message);
         }
 
         public static void LogTimeCost(Action fun, string message)
@@ -95,12 +99,23 @@ namespace Eldeto.Util
             return string.Empty;
         }
 
+        private static Dictionary<string, DateTime> mClocks = new Dictionary<string, DateTime>();
+
         public static void ResetClock(string name)
         {
+            mClocks[name] = DateTime.UtcNow;
         }
 
         public static void LogClock(string name, string tag = null)
         {
+            DateTime startTime;
+            if (!mClocks.TryGetValue(name, out startTime))
+            {
+                Adapter.Instance.LogWarning(GetCallerInfo(0) + " " + name + " 未调用ResetClock");
+                return;
+            }
+
+            Adapter.Instance.Log(GetCallerInfo(0) + " " + name + " " + tag + "耗时" + (DateTime.UtcNow - startTime).TotalSeconds + "秒");
         }
     }
 }
