@@ -41,6 +41,8 @@ namespace Eldeto
                             }
                             catch (Exception)
                             {
+                                sInstance = null;
+                                throw;
                             }
                         }
 

@@ -66,7 +66,7 @@ namespace Eldeto
                 return false;
             }
 
-            return add.Contains(item) || current.Contains(item);
+            return add.Contains(item) || (!needClear && current.Contains(item));
         }
 
         IEnumerator<T> IEnumerable<T>.GetEnumerator()

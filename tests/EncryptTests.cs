@@ -29,6 +29,8 @@ namespace Eldeto.Tests
             string encrypted = CSecurity.WebEncrypt("Hello", "key-of-five");
             Assert.Equal(10, encrypted.Length);
             Assert.Equal("Hello", CSecurity.WebDecrypt(encrypted, "key-of-five"));
+            // A text longer than the key repeats the key.
+            Assert.Equal("Hello", CSecurity.WebDecrypt(CSecurity.WebEncrypt("Hello", "ky"), "ky"));
         }
 
         [Fact]

@@ -41,11 +41,13 @@ namespace Eldeto.Tests
             Assert.Equal(new byte[] { 0, 0, 2, 3 }, target);
             UtilByte.ArrayCopy(new byte[] { 7, 8, 9 }, target);
             Assert.Equal(new byte[] { 7, 8, 9, 3 }, target);
+            UtilByte.ArrayCopy(new byte[] { 1, 1, 1 }, target, 2);
+            Assert.Equal(new byte[] { 1, 1, 9, 3 }, target);
             Assert.Empty(host.Errors);
 
             UtilByte.ArrayCopy(new byte[] { 5, 5 }, 1, target, 0, 2);
             UtilByte.ArrayCopy(new byte[] { 5, 5 }, 0, target, 3, 2);
-            Assert.Equal(new byte[] { 7, 8, 9, 3 }, target);
+            Assert.Equal(new byte[] { 1, 1, 9, 3 }, target);
             Assert.Equal(2, host.Errors.Count);
         }
 

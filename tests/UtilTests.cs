@@ -131,6 +131,8 @@ namespace Eldeto.Tests
             Assert.Equal("999", UtilFormat.FormatMoney(999));
             Assert.Equal("1.24万", UtilFormat.FormatMoney(12399));
             Assert.Equal("2.50亿", UtilFormat.FormatMoney(250000000));
+            Assert.Equal("-1.24万", UtilFormat.FormatMoney(-12399));
+            Assert.Equal("12399", UtilFormat.FormatMoney(12399, -1));
             Assert.Equal("1.23万", UtilFormat.GetMoneyWan(12399));
             Assert.Equal("1万", UtilFormat.GetMoneyWan(12399, false, false));
             Assert.Equal("+1.23万", UtilFormat.GetMoneyWanWithSign(12399));
@@ -145,6 +147,8 @@ namespace Eldeto.Tests
         {
             Assert.Equal("...", UtilFormat.GetFormatStringWithDot(null, 0, 8));
             Assert.Equal("abcdef", UtilFormat.GetFormatStringWithDot("abcdef", 0, 8));
+            Assert.Equal("cdef", UtilFormat.GetFormatStringWithDot("abcdef", 2, 8));
+            Assert.Equal("中...", UtilFormat.GetFormatStringWithDot("中文字", 0, 5));
             Assert.Equal("abc...", UtilFormat.GetFormatStringWithDot("abcdefghij", 0, 6));
             Assert.Equal("中...", UtilFormat.GetFormatStringWithDot("中文字符串测试", 0, 6));
             Assert.Equal("cd...", UtilFormat.GetFormatStringWithDot("abcdefghij", 2, 5));

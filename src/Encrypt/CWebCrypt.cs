@@ -13,7 +13,7 @@ namespace Eldeto.Encrypt
             for (pos = 0; pos < strCryptThis.Length; pos++)
             {
                 Key = strCryptThis[pos].ToString();
-                crChar = g_Key[pos].ToString();
+                crChar = g_Key[pos % g_Key.Length].ToString();
                 resultSt += EnCharCrypt(Key, crChar);
             }
             return resultSt;
@@ -29,7 +29,7 @@ namespace Eldeto.Encrypt
             {
                 sTemp = strCryptThis[pos * 2].ToString();
                 sTemp += strCryptThis[pos * 2 + 1].ToString();
-                crChar = g_Key[pos].ToString();
+                crChar = g_Key[pos % g_Key.Length].ToString();
 
                 resultSt += DeCharCrypt(sTemp, crChar);
             }

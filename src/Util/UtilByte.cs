@@ -181,7 +181,7 @@ namespace Eldeto.Util
 
         public static void ArrayCopy(Array sourceArray, Array destinationArray, int length)
         {
-            length = Math.Min(sourceArray.Length, destinationArray.Length);
+            length = Math.Min(length, Math.Min(sourceArray.Length, destinationArray.Length));
             ArrayCopy(sourceArray, 0, destinationArray, 0, length);
         }
 

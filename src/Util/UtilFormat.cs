@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 
 
@@ -44,7 +45,12 @@ namespace Eldeto.Util
         /// <returns></returns>
         public static string FormatMoney(long value, long minForPoint = NUM_WAN, bool hasSign = false, bool isRound = true, bool hasDecimal = true)
         {
-            bool hasPoint = value >= minForPoint && hasDecimal;
+            if (minForPoint == -1)
+            {
+                return value.ToString(hasSign ? "+#;-#;0" : "#0");
+            }
+
+            bool hasPoint = Math.Abs(value) >= minForPoint && hasDecimal;
             var format = hasSign ?
                               (hasPoint ? "+#.00;-#.00;0" : "+#;-#;0")
                             : (hasPoint ? "#0.00" : "#0");
@@ -89,8 +95,8 @@ namespace Eldeto.Util
         //显示成"756,568"的格式
         public static string FormatMoneyToForeignFormat(long value)
         {
-            //小于1000 直接显示
-            if (value < 1000)
+            //绝对值小于1000 直接显示
+            if (value < 1000 && value > -1000)
                 return value.ToString();
             char[] _Char = value.ToString().ToCharArray();
             StringBuilder _StringBuilder = new StringBuilder();
@@ -101,7 +107,7 @@ namespace Eldeto.Util
                     _StringBuilder.Append(',');
             }
 
-            return _StringBuilder.ToString().Trim(',');
+            return _StringBuilder.ToString().Trim(',').Replace("-,", "-");
         }
 
         public static string GetFormatStringWithDot(string src, int startIndex, uint bytesLength)
@@ -111,12 +117,12 @@ namespace Eldeto.Util
                 return "...";
             }
 
-            if (src.Length - startIndex <= bytesLength)
+            char split = '\u00ff';
+            if (src.Skip(startIndex).Sum(c => c > split ? 2 : 1) <= bytesLength)
             {
-                return src;
+                return src.Substring(startIndex);
             }
 
-            char split = '\u00ff';
             int len = 0;
             var build = new StringBuilder();
             for (int i = startIndex; i < src.Length; i++)

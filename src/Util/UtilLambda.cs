@@ -36,7 +36,7 @@ namespace Eldeto.Util
         {
             foreach (var e2 in list2)
             {
-                if (list1.Find(ee1 => eq(ee1, e2)) == null)
+                if (!list1.Exists(ee1 => eq(ee1, e2)))
                 {
                     list1.Add(to(e2));
                 }
@@ -45,16 +45,16 @@ namespace Eldeto.Util
 
         public static void Remove<T1, T2>(ref List<T1> list1, List<T2> list2, Func<T1, T2, bool> eq)
         {
-            list1.RemoveAll(it => list2.Find(it2 => eq(it, it2)) == null);
+            list1.RemoveAll(it => !list2.Exists(it2 => eq(it, it2)));
         }
 
         public static void SyncList<T1, T2>(ref List<T1> list1, List<T2> list2, Func<T1, T2, bool> eq, Func<T2, T1> to)
         {
-            list1.RemoveAll(it => list2.Find(it2 => eq(it, it2)) == null);
+            list1.RemoveAll(it => !list2.Exists(it2 => eq(it, it2)));
 
             foreach (var e2 in list2)
             {
-                if (list1.Find(ee1 => eq(ee1, e2)) == null)
+                if (!list1.Exists(ee1 => eq(ee1, e2)))
                 {
                     list1.Add(to(e2));
                 }
