@@ -1,5 +1,3 @@
-using Eldeto.Encrypt;
-
 namespace Eldeto.Encrypt
 {
     class CSYString

@@ -1,4 +1,3 @@
-using Eldeto.Encrypt;
 using System;
 
 namespace Eldeto.Encrypt
