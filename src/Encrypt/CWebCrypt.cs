@@ -7,13 +7,13 @@ namespace Eldeto.Encrypt
         public String EnCrypt(String strCryptThis, String g_Key)
         {
             String resultSt = "";
-            String Key, crChar;
+            String enCrChar, crChar;
             int pos;
             for (pos = 0; pos < strCryptThis.Length; pos++)
             {
-                Key = strCryptThis[pos].ToString();
+                enCrChar = strCryptThis[pos].ToString();
                 crChar = g_Key[pos % g_Key.Length].ToString();
-                resultSt += EnCharCrypt(Key, crChar);
+                resultSt += EnCharCrypt(enCrChar, crChar);
             }
             return resultSt;
         }

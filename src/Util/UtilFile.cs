@@ -317,7 +317,7 @@ namespace Eldeto.Util
         // AES
         public static string RijndaelEncypt(string str, string key)
         {
-            byte[] m_strEncrypt =
+            byte[] toEncryptArray =
                 System.Text.Encoding.UTF8.GetBytes(str);
             byte[] bKey =
                 System.Text.Encoding.UTF8.GetBytes(key);
@@ -330,7 +330,7 @@ namespace Eldeto.Util
             ICryptoTransform cTransform = rm.CreateEncryptor();
             try
             {
-                byte[] resultArray = cTransform.TransformFinalBlock(m_strEncrypt, 0, m_strEncrypt.Length);
+                byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
                 return Convert.ToBase64String(resultArray, 0, resultArray.Length);
             }
             catch (Exception ex)
@@ -342,7 +342,7 @@ namespace Eldeto.Util
 
         public static string RijndaelDecypt(string str, string key)
         {
-            byte[] toEncryptArray = Convert.FromBase64String(str);
+            byte[] toDecryptArray = Convert.FromBase64String(str);
             byte[] bKey =
                 System.Text.Encoding.UTF8.GetBytes(key);
             RijndaelManaged rm = new RijndaelManaged
@@ -356,7 +356,7 @@ namespace Eldeto.Util
             try
             {
                 byte[] resultArray =
-                    cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+                    cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
                 return
                     System.Text.Encoding.UTF8.GetString(resultArray);
             }
