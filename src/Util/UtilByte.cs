@@ -272,8 +272,7 @@ namespace Eldeto.Util
             {
                 return "";
             }
-            byte[] bts = data;
-            return RemoveCharsUnused(Encoding.UTF8.GetString(bts));
+            return RemoveCharsUnused(Encoding.UTF8.GetString(data));
         }
 
         public static string Utf8_BytesToString(byte[] data)

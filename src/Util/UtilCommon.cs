@@ -46,7 +46,7 @@ namespace Eldeto.Util
         /// </summary>
         public static DateTime ConvertLongToDateTimeForCPP(double time)
         {
-            DateTime dt = DateTime.SpecifyKind(DateTime.Parse("1900/1/1"), DateTimeKind.Utc).AddHours(-8); ;
+            DateTime dt = DateTime.SpecifyKind(DateTime.Parse("1900/1/1"), DateTimeKind.Utc).AddHours(-8);
             return dt.AddDays(time - 2);
         }
 
